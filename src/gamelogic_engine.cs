@@ -149,6 +149,7 @@ public class gamelogic_engine : MonoBehaviour {
         if (show_fulladscounter == 1 && static_sticky && is_show_sticky == 1) {
             static_sticky = false;
         }
+        SwipeTexture();
     }
 
     public static bool is_show_prompt;
