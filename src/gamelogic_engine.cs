@@ -29,9 +29,9 @@ public class gamelogic_engine : MonoBehaviour {
 			}
 		}
 
-        using (AndroidJavaClass jClass1 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-            using (AndroidJavaObject activity1 = jClass1.GetStatic<AndroidJavaObject>("ctx")) {
-                activity1.Call("setBuildForGplay", "1");
+        using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+            using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                activity.Call("setBuildForGplay", "1");
             }
         }
 
@@ -61,15 +61,15 @@ public class gamelogic_engine : MonoBehaviour {
 	
     // Use this for initialization
     void Start () {
-        using (AndroidJavaClass jClass2 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-            using (AndroidJavaObject activity2 = jClass2.GetStatic<AndroidJavaObject>("ctx")) {
-                activity2.Call("intailizeGPlusText", color_code, gp_text, 9);
+        using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+            using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                activity.Call("intailizeGPlusText", color_code, gp_text, 9);
             }
         }
 
-        using (AndroidJavaClass jClass1 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-            using (AndroidJavaObject activity1 = jClass1.GetStatic<AndroidJavaObject>("ctx")) {
-                activity1.Call("intailizeGPlusButton",0,10,0);
+        using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+            using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                activity.Call("intailizeGPlusButton",0,10,0);
             }
         }
 
@@ -82,23 +82,23 @@ public class gamelogic_engine : MonoBehaviour {
         ads_skin = Resources.Load("New GUISkin") as GUISkin;
         AppID = "1085";
                 
-        using (AndroidJavaClass jClass3 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-            using (AndroidJavaObject activity3 = jClass3.GetStatic<AndroidJavaObject>("ctx")) {
-                is_login = activity3.Call<bool>("isLogin");
+        using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+            using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                is_login = activity.Call<bool>("isLogin");
             }
         }
 
         if (!is_login) {
-            using (AndroidJavaClass jClass4 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-                using (AndroidJavaObject activity4 = jClass4.GetStatic<AndroidJavaObject>("ctx")) {
-                    activity4.Call("onSignInButtonClicked");
+            using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+                using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                    activity.Call("onSignInButtonClicked");
                 }
             }
         }
 
-        using (AndroidJavaClass jClass5 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-            using (AndroidJavaObject activity5 = jClass5.GetStatic<AndroidJavaObject>("ctx")) {
-                activity5.Call("set_AppId", AppID);
+        using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+            using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
+                activity.Call("set_AppId", AppID);
             }
         }
 
@@ -109,10 +109,10 @@ public class gamelogic_engine : MonoBehaviour {
         }
 
         if (PlayerPrefsX.GetBool("isPrivacyPolicy")) {
-            using (AndroidJavaClass jClass6 = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
-                using (AndroidJavaObject activity6 = jClass6.GetStatic<AndroidJavaObject>("ctx")) {
+            using (AndroidJavaClass jClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity")) {
+                using (AndroidJavaObject activity = jClass.GetStatic<AndroidJavaObject>("ctx")) {
                     // Hides ads while the privacy prompt covers the screen.
-                    activity6.Call("hideAds", true);
+                    activity.Call("hideAds", true);
                 }
             }
             privacy_policy_prompt.SetActive(true);
