@@ -174,7 +174,6 @@ public class gamelogic_engine : MonoBehaviour {
 
     private void prompt_cp() {
         GUI.skin = ads_skin;
-        GUI.skin = ads_skin;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), game_bg);
         // Color channels run from 0 to 1, so 50 and 255 both give a fully opaque alpha.
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 50);
