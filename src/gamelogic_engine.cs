@@ -162,7 +162,7 @@ public class gamelogic_engine : MonoBehaviour {
     public Texture download_games;
     public Texture games;
     public Texture game_bg;
-    private int temp = 0;
+    private int swipe_frame = 0;
 
     public static int is_show_sticky;
 
@@ -217,19 +217,19 @@ public class gamelogic_engine : MonoBehaviour {
 
     private void SwipeTexture () {
         if (is_show_prompt) {
-            // Shows more_games while temp is at least 30 and download_games below that. temp
-            // returns to 1 after passing 50.
-            if (temp >= 30) {
+            // Shows more_games while swipe_frame is at least 30 and download_games below that.
+            // swipe_frame returns to 1 after passing 50.
+            if (swipe_frame >= 30) {
                 games = more_games;
             }
-            else if (temp < 30) {
+            else if (swipe_frame < 30) {
                 games = download_games;
             }
 
-            if (temp > 50) {
-                temp = 0;	
+            if (swipe_frame > 50) {
+                swipe_frame = 0;	
             }
-            temp = temp + 1;
+            swipe_frame = swipe_frame + 1;
         }
     }
 
